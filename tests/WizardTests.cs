@@ -59,6 +59,40 @@ namespace dllWiz20.Tests
         }
 
         [Fact]
+        public void OverviewListsTheChoicesOfTheOtherPages()
+        {
+            var overviews = new List<string>();
+            Run(
+                f => Click(f, "Block Name"),
+                f =>
+                {
+                    Type(f, "tboxBaseName", "addBlk", "tboxFunctionName");
+                    Type(f, "tboxFunctionName", "Adder", "tboxBaseName");
+                    Click(f, "Data Types");
+                },
+                f => { Click(f, "isboxDataTypes"); Click(f, "C Code"); },
+                f => { Click(f, "isCCode"); Click(f, "Block Menu"); },
+                f =>
+                {
+                    Field<TextBox>(f, "tboxMenuLevelTwo").Text = "";
+                    Click(f, "isCustomDialog");
+                    Click(f, "Overview");
+                },
+                f => { overviews.Add(Field<Label>(f, "labelOverview").Text); Click(f, "C Code"); },
+                f => { Click(f, "isCCode"); Click(f, "Overview"); },
+                f => { overviews.Add(Field<Label>(f, "labelOverview").Text); Click(f, "Finish"); });
+
+            Assert.Contains(
+                " • Base Function Name: addBlk\n" +
+                " • Block Name: Adder\n" +
+                " • 1 input(s) / 1 output(s)  (with custom data types)\n" +
+                " • Block generates C code\n" +
+                " • Menu: My Blocks / My Block\n" +
+                " • Include custom MFC dialog\n", overviews[0]);
+            Assert.Contains(" • Block does not generate C code\n", overviews[1]);
+        }
+
+        [Fact]
         public void BlockNamePageEditsTheBaseAndBlockNames()
         {
             var d = Run(

@@ -55,7 +55,7 @@ namespace dllWiz20 {
             this.labelOverview.Text += sString;
 
             sString = " • ";
-            if (replacementsDictionary.TryGetValue("$IDC_CG_WANT_CODE$", out sValue)) {
+            if (replacementsDictionary.TryGetValue("$WANT_CODE_GEN$", out sValue)) {
                 sString += "Block generates C code\n";
             }
             else {
