@@ -171,6 +171,53 @@ namespace dllWiz20.Tests
         }
 
         [Fact]
+        public void CCodePageKeepsTheCodeTypedInEachCategory()
+        {
+            var left = Run(
+                f => Click(f, "C Code"),
+                f =>
+                {
+                    Click(f, "isCCode");
+                    Field<TextBox>(f, "textCCode").Text = "#include \"blk.h\"";
+                    Click(f, "Overview");
+                },
+                f => Click(f, "Finish"));
+            var finished = Run(
+                f => Click(f, "C Code"),
+                f =>
+                {
+                    var categories = Field<ComboBox>(f, "cbCodeCategory");
+                    categories.Focus();
+                    categories.SelectedItem = "Main-line Code";
+                    Field<TextBox>(f, "textCCode").Text = "  blk();";
+                    Click(f, "Finish");
+                });
+
+            Assert.Equal("1", left["$WANT_CODE_GEN$"]);
+            Assert.Equal("#include \"blk.h\"", left["$CG_INCLUDE$"]);
+            Assert.Equal("  blk();", finished["$CG_MAIN$"]);
+        }
+
+        [Fact]
+        public void CodeDefaultsFollowThePortCounts()
+        {
+            var d = Run(
+                f => Click(f, "Input/Output Count"),
+                f =>
+                {
+                    Click(f, "btnInputNew");
+                    Click(f, "btnInputNew");
+                    Field<ListView>(f, "listOutput").Items[0].Selected = true;
+                    Click(f, "btnOutputDel");
+                    Click(f, "C Code");
+                },
+                f => Click(f, "Finish"));
+
+            Assert.Contains("  int  output[1];\\n", d["$CG_DECL$"]);
+            Assert.Equal("  myFunc(&myStruct%d, %%1, %%2, %%3);\\n", d["$CG_MAIN$"]);
+        }
+
+        [Fact]
         public void BlockMenuPageSetsTheMenuNamesAndTheCustomDialog()
         {
             var d = Run(

@@ -90,6 +90,7 @@ namespace dllWiz20
 
         private void PageFiveInputForm_Closing(object sender, FormClosingEventArgs e)
         {
+            CbCodeCategory_GotFocus(sender, e);
             string v;
             if (!replacementsDictionary.TryGetValue("$CG_DECL$", out v))
             {
