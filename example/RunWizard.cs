@@ -1,5 +1,5 @@
-// Plays Visual Studio's part: creates the solution folder, runs the wizard, prints what it filled
-// and which template files it adds.
+// Plays Visual Studio's part: creates the project's folder in the solution folder, runs the wizard,
+// prints what it filled and which template files it adds.
 using Microsoft.VisualStudio.TemplateWizard;
 using System;
 using System.Collections.Generic;
@@ -12,11 +12,12 @@ namespace RunWizard
     {
         public static int Main(string[] args)
         {
-            Directory.CreateDirectory(args[1]);
+            Directory.CreateDirectory(Path.Combine(args[1], args[0]));
             var replacementsDictionary = new Dictionary<string, string>
             {
                 ["$projectname$"] = args[0],
                 ["$solutiondirectory$"] = args[1],
+                ["$destinationdirectory$"] = Path.Combine(args[1], args[0]),
             };
             var wizard = new dllWiz20.DllWiz20Implementation();
             try

@@ -27,11 +27,12 @@ namespace dllWiz20.Tests
 
         public static Dictionary<string, string> Run(DllWiz20Implementation wizard, string folder, params Action<Form>[] steps)
         {
-            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(Path.Combine(folder, "MyBlock"));
             var replacementsDictionary = new Dictionary<string, string>
             {
                 ["$projectname$"] = "MyBlock",
                 ["$solutiondirectory$"] = folder,
+                ["$destinationdirectory$"] = Path.Combine(folder, "MyBlock"),
             };
             int next = 0;
             Exception failure = null;

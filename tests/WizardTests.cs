@@ -240,12 +240,15 @@ namespace dllWiz20.Tests
         }
 
         [Fact]
-        public void CancelDeletesTheSolutionFolder()
+        public void CancelDeletesOnlyTheProjectFolder()
         {
             var folder = NewFolder();
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Other.sln"), "");
 
             Assert.Throws<WizardCancelledException>(() => Run(new DllWiz20Implementation(), folder, f => Click(f, "Next >"), f => Click(f, "Cancel")));
-            Assert.False(Directory.Exists(folder));
+            Assert.False(Directory.Exists(Path.Combine(folder, "MyBlock")));
+            Assert.True(File.Exists(Path.Combine(folder, "Other.sln")));
         }
 
         [Fact]

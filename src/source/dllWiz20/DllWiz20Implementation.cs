@@ -184,10 +184,10 @@ namespace dllWiz20
 
             if (DialogResult.Cancel == eDialogResult)
             {
-                string sSolutionDirectory = replacementsDictionary["$solutiondirectory$"];
-                if (Directory.Exists(sSolutionDirectory))
+                string sProjectDirectory = replacementsDictionary["$destinationdirectory$"];
+                if (Directory.Exists(sProjectDirectory))
                 {
-                    Directory.Delete(sSolutionDirectory, true);
+                    Directory.Delete(sProjectDirectory, true);
                 }
 
                 inputFormOne.Dispose();
