@@ -66,8 +66,8 @@ namespace dllWiz20.Tests
                 f => Click(f, "Block Name"),
                 f =>
                 {
-                    Type(f, "tboxBaseName", "addBlk", "tboxFunctionName");
-                    Type(f, "tboxFunctionName", "Adder", "tboxBaseName");
+                    Type(f, "tboxBaseName", "addBlk", "tboxBlockName");
+                    Type(f, "tboxBlockName", "Adder", "tboxBaseName");
                     Click(f, "Data Types");
                 },
                 f => { Click(f, "isboxDataTypes"); Click(f, "C Code"); },
@@ -99,8 +99,8 @@ namespace dllWiz20.Tests
                 f => Click(f, "Block Name"),
                 f =>
                 {
-                    Type(f, "tboxBaseName", "addBlk", "tboxFunctionName");
-                    Type(f, "tboxFunctionName", "Adder", "tboxBaseName");
+                    Type(f, "tboxBaseName", "addBlk", "tboxBlockName");
+                    Type(f, "tboxBlockName", "Adder", "tboxBaseName");
                     Click(f, "Finish");
                 });
 
@@ -283,7 +283,7 @@ namespace dllWiz20.Tests
                 },
                 f =>
                 {
-                    Type(f, "tboxFunctionName", "", "tboxBaseName");
+                    Type(f, "tboxBlockName", "", "tboxBaseName");
                     Click(f, "Block Menu");
                 },
                 f =>

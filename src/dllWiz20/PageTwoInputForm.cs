@@ -12,7 +12,7 @@ namespace dllWiz20
         private System.Collections.Generic.Dictionary<string, string> replacementsDictionary;
 
         private System.Windows.Forms.TextBox tboxBaseName;
-        private System.Windows.Forms.TextBox tboxFunctionName;
+        private System.Windows.Forms.TextBox tboxBlockName;
 
         private System.Windows.Forms.Label labelOverview;
         private System.Windows.Forms.Label labelOverviewFunctionName;
@@ -58,22 +58,22 @@ namespace dllWiz20
             this.Controls.Add(labelOverviewBottom);
 
             tboxBaseName = new TextBox();
-            tboxFunctionName = new TextBox();
+            tboxBlockName = new TextBox();
 
             tboxBaseName.Location = new Point(10 * nhPadding + nLeftButtonWidth, 4 * nLeftButtonHeight - nvPadding);
             tboxBaseName.Size = new Size(3 * nLeftButtonWidth, nLeftButtonHeight);
             this.Controls.Add(tboxBaseName);
             tboxBaseName.BringToFront();
 
-            tboxFunctionName.Location = new Point(10 * nhPadding + nLeftButtonWidth, 8 * nLeftButtonHeight + 2 * nvPadding);
-            tboxFunctionName.Size = new Size(3 * nLeftButtonWidth, nLeftButtonHeight);
-            this.Controls.Add(tboxFunctionName);
-            tboxFunctionName.BringToFront();
+            tboxBlockName.Location = new Point(10 * nhPadding + nLeftButtonWidth, 8 * nLeftButtonHeight + 2 * nvPadding);
+            tboxBlockName.Size = new Size(3 * nLeftButtonWidth, nLeftButtonHeight);
+            this.Controls.Add(tboxBlockName);
+            tboxBlockName.BringToFront();
 
             tboxBaseName.Leave += tboxBaseName_Leave;
-            tboxFunctionName.Leave += tboxFunctionName_Leave;
+            tboxBlockName.Leave += tboxBlockName_Leave;
 
-            this.Shown += PageTwoInputForm_Shown; ;
+            this.Shown += PageTwoInputForm_Shown;
 
             labelOverviewFunctionName.Text = "Base Function Name";
             labelOverview.Text = "The base function name must be a legal 'C' identifier. That is, only alphanumerics and underscore are allowed. The name cannot start with a number";
@@ -84,7 +84,7 @@ namespace dllWiz20
         private void PageTwoInputForm_Shown(object sender, EventArgs e)
         {
             tboxBaseName.Text = replacementsDictionary["$IDC_BASE_NAME$"];
-            tboxFunctionName.Text = replacementsDictionary["$IDC_BLOCK_NAME$"];
+            tboxBlockName.Text = replacementsDictionary["$IDC_BLOCK_NAME$"];
         }
 
         private void tboxBaseName_Leave(object sender, EventArgs e)
@@ -103,19 +103,19 @@ namespace dllWiz20
             }
         }
 
-        private void tboxFunctionName_Leave(object sender, EventArgs e)
+        private void tboxBlockName_Leave(object sender, EventArgs e)
         {
             if (replacementsDictionary.TryGetValue("$IDC_BLOCK_NAME$", out var oldName))
             {
-                if (oldName != tboxFunctionName.Text)
+                if (oldName != tboxBlockName.Text)
                 {
                     replacementsDictionary.Remove("$IDC_BLOCK_NAME$");
-                    replacementsDictionary["$IDC_BLOCK_NAME$"] = tboxFunctionName.Text;
+                    replacementsDictionary["$IDC_BLOCK_NAME$"] = tboxBlockName.Text;
                 }
             }
             else
             {
-                replacementsDictionary["$IDC_BLOCK_NAME$"] = tboxFunctionName.Text;
+                replacementsDictionary["$IDC_BLOCK_NAME$"] = tboxBlockName.Text;
             }
         }
 
