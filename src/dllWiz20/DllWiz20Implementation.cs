@@ -44,7 +44,7 @@ namespace dllWiz20
         {
             System.Windows.Forms.DialogResult eDialogResult = DialogResult.Yes;
             Icon iconAssociated;
-            string sIcon;
+            string sTitle;
 
             try
             {
@@ -97,13 +97,13 @@ namespace dllWiz20
                 inputFormSix = new PageSixInputForm(ref replacementsDictionary);
 
                 // All forms share these properties
-                sIcon = "Pelrolia Embed DLL Wizard - " + replacementsDictionary["$projectname$"];
-                inputFormOne.Text = sIcon;
-                inputFormTwo.Text = sIcon;
-                inputFormThree.Text = sIcon;
-                inputFormFour.Text = sIcon;
-                inputFormFive.Text = sIcon;
-                inputFormSix.Text = sIcon;
+                sTitle = "Pelrolia Embed DLL Wizard - " + replacementsDictionary["$projectname$"];
+                inputFormOne.Text = sTitle;
+                inputFormTwo.Text = sTitle;
+                inputFormThree.Text = sTitle;
+                inputFormFour.Text = sTitle;
+                inputFormFive.Text = sTitle;
+                inputFormSix.Text = sTitle;
 
                 inputFormOne.Icon = iconAssociated;
                 inputFormTwo.Icon = iconAssociated;
@@ -244,8 +244,7 @@ namespace dllWiz20
             }
 
             // Name of the block in the diagram
-            sIcon = replacementsDictionary["$IDC_BLOCK_NAME$"];
-            if ("" == sIcon)
+            if ("" == replacementsDictionary["$IDC_BLOCK_NAME$"])
             {
                 replacementsDictionary["$NO_BLOCK_NAME$"] = "1";
             }
