@@ -62,14 +62,14 @@ namespace dllWiz20
 
             int nButtonWide = (int)(100.0 * fH);
             int nButtonHigh = (int)(30.0 * fV);
-            nhPadding = (int)((double)(nPadding_) * fH);
-            nvPadding = (int)((double)(nPadding_) * fV);
+            nhPadding = (int)(nPadding_ * fH);
+            nvPadding = (int)(nPadding_ * fV);
 
-            nLeftButtonWidth = (int)((double)(nLeftButtonWidth_) * fH);
-            nLeftButtonHeight = (int)((double)(nLeftButtonHeight_) * fV);
+            nLeftButtonWidth = (int)(nLeftButtonWidth_ * fH);
+            nLeftButtonHeight = (int)(nLeftButtonHeight_ * fV);
 
-            nDlgWidth = (int)((double)(nDlgWidth_)*fH);
-            nDlgHeight = (int)((double)(nDlgHeight_)*fV);
+            nDlgWidth = (int)(nDlgWidth_ * fH);
+            nDlgHeight = (int)(nDlgHeight_ * fV);
 
             Size = new Size(nDlgWidth, nDlgHeight);
 

@@ -489,15 +489,13 @@ namespace dllWiz20
 
         private void ButtonPrevious_Click(object sender, System.EventArgs e)
         {
-            WizardResult nPrevious = (WizardResult)(formID - 1);
-            wizardReturnedValue = nPrevious;
+            wizardReturnedValue = formID - 1;
             Close();
         }
 
         private void ButtonNext_Click(object sender, System.EventArgs e)
         {
-            WizardResult nNext = (WizardResult)(formID + 1);
-            wizardReturnedValue = nNext;
+            wizardReturnedValue = formID + 1;
             Close();
         }
 

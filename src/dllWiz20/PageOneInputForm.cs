@@ -99,8 +99,7 @@ namespace dllWiz20 {
         }
 
         private void ButtonNext_Click(System.Object sender, System.EventArgs e) {
-            WizardResult rtn = this.formID + 1;
-            this.wizardReturnedValue = rtn;
+            this.wizardReturnedValue = this.formID + 1;
             this.Close();
         }
 

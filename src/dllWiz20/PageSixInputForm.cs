@@ -161,15 +161,13 @@ namespace dllWiz20 {
 
         private void
         ButtonPrevious_Click(System.Object sender, System.EventArgs e) {
-          WizardResult rtn = this.formID - 1;
-          this.wizardReturnedValue = rtn;
+          this.wizardReturnedValue = this.formID - 1;
           this.Close();
         }
 
         private void
         ButtonNext_Click(System.Object sender, System.EventArgs e) {
-            WizardResult rtn = this.formID + 1;
-            this.wizardReturnedValue = rtn;
+            this.wizardReturnedValue = this.formID + 1;
             this.Close();
         } 
 

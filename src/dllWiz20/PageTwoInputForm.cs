@@ -121,17 +121,13 @@ namespace dllWiz20
 
         private void ButtonPrevious_Click(object sender, EventArgs e)
         {
-            var id = (int)formID;
-            var wrId = (WizardResult)(id - 1);
-            wizardReturnedValue = wrId;
+            wizardReturnedValue = formID - 1;
             Close();
         }
 
         private void ButtonNext_Click(object sender, EventArgs e)
         {
-            var id = (int)formID;
-            var wrId = (WizardResult)(id + 1);
-            wizardReturnedValue = wrId;
+            wizardReturnedValue = formID + 1;
             Close();
         }
 
