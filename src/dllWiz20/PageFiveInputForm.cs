@@ -172,7 +172,7 @@ namespace dllWiz20
             }
         }
 
-        private void GenerateDefaultCodegenString(string sCategory, out string sDecl) 
+        private void GenerateDefaultCodegenString(string sCategory, out string sDefault) 
         {
             if ("$CG_DECL$" == sCategory)
             {
@@ -181,7 +181,7 @@ namespace dllWiz20
                 {
                     sValue = "1";
                 }
-                sDecl = 
+                sDefault = 
                             "static struct {\\n" +
                                  "  int input1;\\n" +
                                  "  int input2;\\n" +
@@ -194,17 +194,17 @@ namespace dllWiz20
             else if ("$CG_MAIN$" == sCategory)
             {
                 string sValue = replacementsDictionary["$IDC_INPUT_COUNT$"];
-                sDecl = "  myFunc(&myStruct%d";
+                sDefault = "  myFunc(&myStruct%d";
                 int nInput = int.Parse(sValue);
                 for (int i = 1; i <= nInput; ++i)
                 {
-                    sDecl += ", %%" + i;
+                    sDefault += ", %%" + i;
                 }
-                sDecl += ");\\n";
+                sDefault += ");\\n";
             }
             else
             {
-                sDecl = "";
+                sDefault = "";
             }
         }
         private void CbCodeCategory_IndexChanged(object sender, System.EventArgs e)
