@@ -155,10 +155,10 @@ namespace dllWiz20
         /// <summary>
         /// Used to streamline some parameter setting calls to create default display buttons
         /// </summary>
-        private void SetLeftButton(ref Button btn, int nOrder, string sCapture)
+        private void SetLeftButton(ref Button btn, int nOrder, string sCaption)
         {
             btn = new Button();
-            btn.Text = sCapture;
+            btn.Text = sCaption;
             btn.Location = new Point(4 * nhPadding, (nOrder * nLeftButtonHeight) + (2 * nLeftButtonHeight));
             btn.Size = new Size(nLeftButtonWidth, nLeftButtonHeight);
             btn.FlatStyle = FlatStyle.Flat;
