@@ -338,7 +338,7 @@ namespace dllWiz20
                 string sKey = inOutCapture + i.ToString() + "$";
                 if (!replacementsDictionary.TryGetValue(sKey, out string sArgDescrStr))
                 {
-                    sArgDescrStr = "{15,1,16}";
+                    sArgDescrStr = "{" + (int)VisSimType.T_SCALED_INT + ",1,16}";
                 }
 
                 // Capture here
